@@ -279,9 +279,7 @@ public class Enemy : MonoBehaviour {
 						{
 							if(RandomMovement)
 							{
-								// The int Range upper bound is exclusive, so with Length-1 the
-								// last waypoint is never chosen at random.
-								CurrentIndex = Random.Range(0, waypoints.Length-1);
+								CurrentIndex = Random.Range(0, waypoints.Length);
 								myNaveController.SetDestination(waypoints[CurrentIndex].transform.position);
 								
 							}
@@ -349,8 +347,7 @@ public class Enemy : MonoBehaviour {
                                     
 				anim.SetTrigger("Damage");
 				StartCoroutine(dmg());
-				// The upper bound Length-1 is exclusive, so the last hit sound is never played.
-				audio.PlayOneShot(hitSounds[Random.Range(0, (hitSounds.Length - 1))]);
+				audio.PlayOneShot(hitSounds[Random.Range(0, hitSounds.Length)]);
 			}
 			else
 			{

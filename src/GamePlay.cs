@@ -135,6 +135,12 @@ public class GamePlay : MonoBehaviour {
 	{
 		switch (msg)
 		{
+			case "Yahoo! Gotta Health-Shield":
+				print(msg);
+				GameUI gui = FindObjectOfType<GameUI>();
+				gui.PlayerArmourValue += sh;
+				gui.armours.text = gui.PlayerArmourValue.ToString("00");
+				break;
             default:
                 break;
 
@@ -145,6 +151,10 @@ public class GamePlay : MonoBehaviour {
 	{
 		switch(msg)
 		{
+			case "Yahoo! Gotta Cash-Bonus":
+				print(msg);
+				FindObjectOfType<GameUI>().CoinCounter(mon);
+				break;
             default:
                 break;
 

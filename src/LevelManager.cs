@@ -370,12 +370,9 @@ public class LevelManager : MonoBehaviour {
 
 	//Grenades
 	public void GrenadesPurchase(int value){
-		
+		ClickUp();
 		
 		if(value== GrenadesValues[0]){
-			// The click sound plays only for the first grenade pack. The other two sizes make no
-			// sound.
-			ClickUp();
 			if(GrenadesCosts[0]<=PlayerPrefs.GetInt("TotalCoins")){
 				
 				PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins")- GrenadesCosts[0]);

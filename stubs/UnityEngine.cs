@@ -99,14 +99,14 @@ namespace UnityEngine {
 					loading = null;
 				}
 			}
-			foreach (Object o in doomed.ToArray())
-				DestroyNow(o);
-			doomed.Clear();
 			if (pendingLevel >= 0) {
 				int level = pendingLevel;
 				pendingLevel = -1;
 				Switch(level);
 			}
+			foreach (Object o in doomed.ToArray())
+				DestroyNow(o);
+			doomed.Clear();
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += Step;
 			Input.released = KeyCode.None;
