@@ -178,9 +178,7 @@ namespace UnityEngine {
 			if (m == null)
 				return false;
 			try {
-				object r = m.Invoke(c, args);
-				if (r is IEnumerator && c is MonoBehaviour)
-					((MonoBehaviour)c).StartCoroutine((IEnumerator)r);
+				m.Invoke(c, args);
 			} catch (TargetInvocationException e) {
 				Log(e.InnerException);
 			}
@@ -493,10 +491,6 @@ namespace UnityEngine {
 			get { return gameObject.transform; }
 		}
 
-		public string tag {
-			get { return gameObject.tag; }
-		}
-
 		public AudioSource audio {
 			get { return GetComponent<AudioSource>(); }
 		}
@@ -670,10 +664,6 @@ namespace UnityEngine {
 
 		public void Rotate(Vector3 eulerAngles) {
 			localRotation = localRotation * Quaternion.Euler(eulerAngles);
-		}
-
-		internal override Component Copy() {
-			throw new InvalidOperationException("a copy gets a new transform");
 		}
 	}
 
