@@ -169,20 +169,19 @@ namespace UnityEngine {
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
 		/// <summary>Calls a script's method by name, private ones too; an exception is logged, as Unity does.</summary>
-		internal static bool Call(Component c, string name, params object[] args) {
+		internal static void Call(Component c, string name, params object[] args) {
 			string key = c.GetType().FullName + "." + name + "/" + args.Length;
 			MethodInfo m;
 			if (!methods.TryGetValue(key, out m))
 				methods[key] = m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
 			if (m == null)
-				return false;
+				return;
 			try {
 				m.Invoke(c, args);
 			} catch (TargetInvocationException e) {
 				Log(e.InnerException);
 			}
-			return true;
 		}
 
 		internal static void Log(Exception e) {
@@ -269,7 +268,7 @@ namespace UnityEngine {
 						continue;
 					long key = ((long)Math.Min(a.id, b.id) << 32) | (uint)Math.Max(a.id, b.id);
 					now.Add(key);
-					if (touching.Contains(key) || a.Dead || b.Dead)
+					if (touching.Contains(key))
 						continue;
 					if (a.isTrigger || b.isTrigger) {
 						Send(a.gameObject, "OnTriggerEnter", b);
@@ -283,7 +282,7 @@ namespace UnityEngine {
 		}
 
 		internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			GameObject src = original as GameObject ?? ((Component)original).gameObject;
+			GameObject src = OwnerOf(original);
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = Copy(src, null, map);
 			copy.name = src.name + "(Clone)";
@@ -295,6 +294,11 @@ namespace UnityEngine {
 						f.SetValue(c, Remap(f.GetValue(c), map));
 			Wake(copy);
 			return map[original];
+		}
+
+		/// <summary>The object itself, or the one that a component sits on.</summary>
+		internal static GameObject OwnerOf(Object o) {
+			return o as GameObject ?? ((Component)o).gameObject;
 		}
 
 		/// <summary>A reference into the copied hierarchy points at the copy, as Unity's Instantiate does.</summary>
@@ -342,9 +346,8 @@ namespace UnityEngine {
 				for (Transform t = go.transform.parent; t != null; t = t.parent)
 					depth++;
 				sb.Append(new string(' ', depth * 2)).Append(go.name);
-				foreach (Component c in go.components)
-					if (c.Show() != null)
-						sb.Append(" [").Append(c.Show().Replace("\n", " ")).Append(']');
+				foreach (string shown in go.components.Select(c => c.Show()).Where(x => x != null))
+					sb.Append(" [").Append(shown.Replace("\n", " ")).Append(']');
 				sb.Append('\n');
 			}
 			return sb.ToString();
@@ -392,7 +395,7 @@ namespace UnityEngine {
 		}
 
 		public static Object Instantiate(Object original) {
-			Transform t = original is GameObject ? ((GameObject)original).transform : ((Component)original).transform;
+			Transform t = Engine.OwnerOf(original).transform;
 			return Engine.Instantiate(original, t.position, t.rotation);
 		}
 
@@ -409,8 +412,7 @@ namespace UnityEngine {
 		}
 
 		public static void DontDestroyOnLoad(Object target) {
-			GameObject go = target as GameObject ?? ((Component)target).gameObject;
-			go.kept = true;
+			Engine.OwnerOf(target).kept = true;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object {
