@@ -339,8 +339,7 @@ public class Enemy : MonoBehaviour {
 		{
 			print(Coll.gameObject.name);
 
-			// A hit only subtracts health while it is above 0; the enemy dies on the next "Finish"
-			// hit after health reaches 0 or below, so killing takes one extra hit.
+			// A hit subtracts health while it is above 0; the hit that takes it to 0 or below kills.
 			if (health > 0)
 			{
                 health -= damageValue;
@@ -349,7 +348,7 @@ public class Enemy : MonoBehaviour {
 				StartCoroutine(dmg());
 				audio.PlayOneShot(hitSounds[Random.Range(0, hitSounds.Length)]);
 			}
-			else
+			if (health <= 0)
 			{
 				// The death order is: spawn body, count the kill, award coins, then destroy; this
 				// game object is gone after this.

@@ -102,8 +102,7 @@ public class GameUI : MonoBehaviour {
 			if(IsDmg==false)
 				StartCoroutine(DmgCall());
 		}else{
-			// Health is checked before it is reduced. The game-over branch therefore runs on the
-			// first hit after health reaches zero or below, not on the hit that empties it.
+			// The game-over branch runs on the hit that takes health to zero or below.
 			if(PlayerHealthValue>0){
 				PlayerHealthValue = PlayerHealthValue - dmg;
 				health.text = PlayerHealthValue.ToString("00");
@@ -114,7 +113,8 @@ public class GameUI : MonoBehaviour {
 					isAlert = true;
 						GameNotify.Notify("Health Alert!","Your health is very low, use MedicPack to fill out!","health","Get Medic");
 					}
-			}else{
+			}
+			if(PlayerHealthValue<=0){
 				// isDead makes sure coins are banked and the failure is logged only once, even
 				// though later hits land in this branch again.
 				if(!isDead){

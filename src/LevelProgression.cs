@@ -187,6 +187,7 @@ public class LevelProgression : MonoBehaviour {
 		}
 		
 		}
+		w.Dispose();
 	}
 	
 	public void LevelDesigning()

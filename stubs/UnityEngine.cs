@@ -583,9 +583,10 @@ namespace UnityEngine {
 	/// A real HTTP GET in the background. WWW_HOST (an origin such as http://127.0.0.1:8765) replaces the
 	/// scheme, host and port of every request. A coroutine that yields it resumes once it is done.
 	/// </summary>
-	public class WWW {
+	public class WWW : IDisposable {
 		static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		Task task;
+		HttpResponseMessage response;
 		public string text;
 		public string error;
 
@@ -595,9 +596,9 @@ namespace UnityEngine {
 				url = host.TrimEnd('/') + new Uri(url).PathAndQuery;
 			task = Task.Run(async () => {
 				try {
-					HttpResponseMessage r = await client.GetAsync(url);
-					r.EnsureSuccessStatusCode();
-					text = await r.Content.ReadAsStringAsync();
+					response = await client.GetAsync(url);
+					response.EnsureSuccessStatusCode();
+					text = await response.Content.ReadAsStringAsync();
 				} catch (Exception e) {
 					error = e.Message;
 				}
@@ -611,6 +612,12 @@ namespace UnityEngine {
 		internal bool Finish() {
 			task.Wait();
 			return true;
+		}
+
+		/// <summary>Releases the response that the request holds.</summary>
+		public void Dispose() {
+			if (response != null)
+				response.Dispose();
 		}
 	}
 

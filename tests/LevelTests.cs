@@ -94,10 +94,10 @@ public class LevelTests {
 		Assert.False(bullet);
 		Play.Forget();
 		zombie.health = 20;
-		for (int i = 0; i < 20; i++)
+		for (int i = 0; i < 19; i++)
 			Fire(zombie.transform.position, PlayerAt);
 		Engine.Frame();
-		Assert.True(zombie.health <= 0);
+		Assert.Equal(PlayerPrefs.GetFloat("BulletDamage"), zombie.health);
 		Assert.Contains("plays hit 1", Play.Printed);
 		Assert.Contains("plays hit 2", Play.Printed);
 		Assert.Equal(0, gui.killed);
@@ -145,10 +145,8 @@ public class LevelTests {
 		Engine.Run(1.1f);
 		gui.playerhealth(15);
 		Assert.False(notify.GeneralNotify.activeSelf);
-		Assert.False(gui.GameOver.activeSelf);
-		gui.playerhealth(1);
-		gui.playerhealth(1);
 		Assert.True(gui.GameOver.activeSelf);
+		gui.playerhealth(1);
 		Assert.False(gui.playerControllerObj.activeSelf);
 		Assert.Equal(30, PlayerPrefs.GetInt("TotalCoins"));
 		Assert.Equal(1, Play.Count("[Analytics] screen: Level Failed"));
